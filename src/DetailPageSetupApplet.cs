@@ -286,8 +286,8 @@ namespace Welririx.Core.DetailPageSetup
       
       if (path.ToLower().StartsWith("welririx.", StringComparison.OrdinalIgnoreCase))
       {
-        // Removes seven characters, leaving the dot after the prefix in place.
-        path = path.Substring(7);
+        // Removes the eight characters of "Welririx", leaving the dot after the prefix in place.
+        path = path.Substring(8);
       }
       
       // Drops the last dot-separated segment; a moniker with no dot makes LastIndexOf return -1

@@ -55,9 +55,9 @@ namespace Welririx.Core.DetailPageSetup
       Welririx.Core.Business.IComponentCollection collection = this.CompList.GetByID("DetailPage") as Welririx.Core.Business.IComponentCollection;
 
       string tempMoniker = this.Moniker;
-      // Schema is the moniker without its last segment and without its first seven characters,
+      // Schema is the moniker without its last segment and without its "Welririx." prefix,
       // e.g. "Welririx.S.T" gives "S".
-      string agencySchema = tempMoniker.Substring(0, tempMoniker.LastIndexOf(".")).Substring(7);
+      string agencySchema = tempMoniker.Substring(0, tempMoniker.LastIndexOf(".")).Substring(9);
       string baseObject = tempMoniker.Substring(tempMoniker.LastIndexOf(".") + 1);
 
       DBOperativeCollection opCollection = new DBOperativeCollection();
