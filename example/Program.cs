@@ -71,7 +71,7 @@ namespace Welririx.Example
 
     private static void Closed(VisualApplet applet)
     {
-      Console.WriteLine("  {0} closed with [{1}]", applet.GetType().Name, string.Join(", ", applet.ClosedWith ?? new[] { "not closed" }));
+      Console.WriteLine("  {0} closed with [{1}]", applet.GetType().Name, string.Join(", ", applet.ClosedWith));
     }
   }
 }
