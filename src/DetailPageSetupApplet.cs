@@ -109,7 +109,7 @@ namespace Welririx.Core.DetailPageSetup
 
         // State must be saved before the window opens, since InitialLoad reads PageSelection when
         // the page loads.
-        resInitView = this.OpenModalWindow(((VisualApplet)this).PageUrl, 320, 236, base.LoadLocalString("Title"));
+        resInitView = this.OpenModalWindow(this.PageUrl, 320, 236, base.LoadLocalString("Title"));
       }
       catch (Exception exInitView)
       {
@@ -148,18 +148,18 @@ namespace Welririx.Core.DetailPageSetup
       // res as Success.
       PageSetupOption selectedOption = (PageSetupOption)int.Parse((string)this.GetControlValue(this.GetDecoratedName(PageSetupOptionRadioButtonArrayId)));
 
-      switch ((int)selectedOption)
+      switch (selectedOption)
       {
-        case (int)PageSetupOption.CreateNew:
+        case PageSetupOption.CreateNew:
           res = this.CreateNewPage();
           break;
-        case (int)PageSetupOption.EditExisting:
+        case PageSetupOption.EditExisting:
           res = this.EditExistingPage();
           break;
-        case (int)PageSetupOption.UseExisting:
+        case PageSetupOption.UseExisting:
           res = this.UseExistingPage();
           break;
-        case (int)PageSetupOption.Delete:
+        case PageSetupOption.Delete:
           res = this.DeletePage();
           break;
       }
@@ -193,7 +193,7 @@ namespace Welririx.Core.DetailPageSetup
 
       if (this.ClassName.Length > 0)
       {
-        resEdit = base.CallChildApplet("Welririx.Content.Editor.PageEditorApplet", (EventDelegate)null, false, this.ClassName, base.LoadLocalString("EditPage"), this.Description);
+        resEdit = base.CallChildApplet("Welririx.Content.Editor.PageEditorApplet", null, false, this.ClassName, base.LoadLocalString("EditPage"), this.Description);
       }
       else
       {

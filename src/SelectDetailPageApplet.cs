@@ -43,7 +43,7 @@ namespace Welririx.Core.DetailPageSetup
       // Registered under "DetailPage" so InitialLoad can fetch it by that id.
       this.CompList.Add(this.MonikerCollection, "DetailPage");
 
-      return OpenModalWindow(((VisualApplet)this).PageUrl, 700, 361, base.LoadLocalString("Title"));
+      return OpenModalWindow(this.PageUrl, 700, 361, base.LoadLocalString("Title"));
     }
     #endregion
 

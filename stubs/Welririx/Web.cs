@@ -121,10 +121,7 @@ namespace Welririx.UI.Web
 
     public object[] ClosedWith { get; private set; }
 
-    public string PageUrl
-    {
-      get { return this.ViewUrl; }
-    }
+    protected abstract string PageUrl { get; }
 
     /// <summary>
     /// The application folder that the views are served from.
@@ -141,8 +138,6 @@ namespace Welririx.UI.Web
     {
       get { return null; }
     }
-
-    internal abstract string ViewUrl { get; }
 
     public virtual Result InitView(object value)
     {
@@ -241,12 +236,6 @@ namespace Welririx.UI.Web
 
   public abstract class ChildVisualApplet : VisualApplet
   {
-    protected new abstract string PageUrl { get; }
-
-    internal override string ViewUrl
-    {
-      get { return this.PageUrl; }
-    }
   }
 }
 
