@@ -54,11 +54,11 @@ namespace Welririx.Core.DetailPageSetup
 
       Welririx.Core.Business.IComponentCollection collection = this.CompList.GetByID("DetailPage") as Welririx.Core.Business.IComponentCollection;
 
-      string tempMoniker = this.Moniker;
+      string moniker = this.Moniker;
       // Schema is the moniker without its last segment and without its "Welririx." prefix,
       // e.g. "Welririx.S.T" gives "S".
-      string agencySchema = tempMoniker.Substring(0, tempMoniker.LastIndexOf(".")).Substring(9);
-      string baseObject = tempMoniker.Substring(tempMoniker.LastIndexOf(".") + 1);
+      string agencySchema = moniker.Substring(0, moniker.LastIndexOf(".")).Substring(9);
+      string baseObject = moniker.Substring(moniker.LastIndexOf(".") + 1);
 
       DBOperativeCollection opCollection = new DBOperativeCollection();
       // Lists only records whose class name differs from the "null" string.
