@@ -7,12 +7,12 @@ namespace Welririx.Core.DetailPageSetup.Tests
   using Welririx.UI.Web.Controls;
   using Xunit;
 
-  public class JobTests
+  public class AppletTests
   {
     private const string Options = "PageSetupOptionRadioButtonArray";
     private readonly AppletHost host = new AppletHost();
 
-    public JobTests()
+    public AppletTests()
     {
       this.host.Records.Add(Page(1, "Agency.Pages.ClientPage"));
       this.host.Records.Add(Page(2, "null"));
