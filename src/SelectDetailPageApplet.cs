@@ -93,9 +93,9 @@ namespace Welririx.Core.DetailPageSetup
       object[] values = new object[] { string.Empty, string.Empty, 1 };
 
       // Get Grid object from Grid State object
-      GridState grStGrid = (GridState)this.GetControlValue("SelectDetailPageGrid");
-      if(grStGrid.SelectedRows.Count > 0) {
-        string className = grStGrid.SelectedRows[0].Cells["ClassName"].Value.ToString();
+      GridState gridState = (GridState)this.GetControlValue("SelectDetailPageGrid");
+      if(gridState.SelectedRows.Count > 0) {
+        string className = gridState.SelectedRows[0].Cells["ClassName"].Value.ToString();
         if (className.Length>0)
         {
           // Splits at the last dot, e.g. "A.B.Page1" gives "A.B" and "Page1"; a name without a dot
@@ -103,7 +103,7 @@ namespace Welririx.Core.DetailPageSetup
           values[0] = className.Substring(0, className.LastIndexOf("."));
           values[1] = className.Substring(className.LastIndexOf(".") + 1);
         }
-        values[2] = grStGrid.SelectedKey;
+        values[2] = gridState.SelectedKey;
       }
       return this.CloseModalView(values);
     }
