@@ -259,8 +259,6 @@ namespace Welririx.Core.DetailPageSetup
     /// </summary>
     public Result OnDetailPage_Closed(params object[] values)
     {
-      Result resOk = Result.Success;
-
       // The second slot is always 1; only the joined name changes.
       object[] tempValues = new object[] { string.Empty, 1 };
 
@@ -272,7 +270,7 @@ namespace Welririx.Core.DetailPageSetup
         this.CloseModalView(tempValues);
       }
 
-      return resOk;
+      return Result.Success;
     }
     #endregion
 
