@@ -260,14 +260,14 @@ namespace Welririx.Core.DetailPageSetup
     public Result OnDetailPage_Closed(params object[] values)
     {
       // The second slot is always 1; only the joined name changes.
-      object[] tempValues = new object[] { string.Empty, 1 };
+      object[] closeValues = new object[] { string.Empty, 1 };
 
       // Both parts must be non-empty; otherwise the dialog stays open. The check assumes values
       // holds at least two entries when non-empty.
       if (values.Length > 0 && values[0].ToString().Length > 0 && values[1].ToString().Length > 0)
       {
-        tempValues[0] = values[0].ToString() + "." + values[1].ToString();
-        this.CloseModalView(tempValues);
+        closeValues[0] = values[0].ToString() + "." + values[1].ToString();
+        this.CloseModalView(closeValues);
       }
 
       return Result.Success;
